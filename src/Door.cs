@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Door : MonoBehaviour {
+
+	/// <summary>
+	/// Opening removes the door object entirely.
+	/// </summary>
+	public void Open() {
+		Destroy(gameObject);
+	}
+}
