@@ -49,10 +49,10 @@ public class CameraFollow : MonoBehaviour {
 		chain.SetPosition(0,p1Pos);
 		chain.SetPosition(1,p2Pos);
 
-		// The camera scrolls camSpeed units per second along world up; players get the same move
+		// The camera scrolls camSpeed units per second up its screen; players get the same move
 		// in camera space so they keep their place on screen.
 		Vector3 moveDir = new Vector3(0,camSpeed*Time.deltaTime,0);
-		transform.Translate(moveDir,Space.World);
+		transform.Translate(moveDir,Space.Self);
 		p1.transform.Translate(moveDir,transform);
 		p2.transform.Translate(moveDir,transform);
 	}

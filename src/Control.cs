@@ -63,9 +63,15 @@ public class Control : MonoBehaviour {
 		} else if (isPlayer1) {
 			x = Input.GetAxis("Player1X");
 			y = Input.GetAxis("Player1Y");
+			if (Input.GetButtonDown("Player1Trig")) {
+				l.Trigger(isPlayer1);
+			}
 		} else {
 			x = Input.GetAxis("Player2X");
 			y = Input.GetAxis("Player2Y");
+			if (Input.GetButtonDown("Player2Trig")) {
+				l.Trigger(isPlayer1);
+			}
 		}
 		
 		transform.Translate(new Vector3(x*speed*Time.deltaTime, y*speed*Time.deltaTime, 0),camT);
@@ -122,6 +128,11 @@ public class Control : MonoBehaviour {
 				line.SetVertexCount(i+1);
 				line.SetPosition(i, lastPos);
 				i++;
+				// A trail ends at 30 points and the next one starts.
+				if (i == 30) {
+					StartCoroutine(Draw());
+					yield break;
+				}
 			}
 			
 			yield return new WaitForSeconds(0.05f);
