@@ -14,7 +14,7 @@ Engine.Start(Level.Build);
 string[] axes = { "Player1X", "Player1Y", "", "Player2X", "Player2Y" };
 for (int frame = 1; Time.time < seconds; frame++) {
 	string line = Logic.replay ? null : Console.ReadLine();
-	string[] pad = (line ?? "0 0 0 0 0 0").Split(' ', StringSplitOptions.RemoveEmptyEntries);
+	string[] pad = (line + " 0 0 0 0 0 0").Split(' ', StringSplitOptions.RemoveEmptyEntries);
 	for (int i = 0; i < 6; i++) {
 		if (i % 3 < 2) Input.SetAxis(axes[i], float.Parse(pad[i]));
 		else if (pad[i] == "1") Input.PressButton(i == 2 ? "Player1Trig" : "Player2Trig");
