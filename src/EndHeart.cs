@@ -13,7 +13,7 @@ public class EndHeart : MonoBehaviour {
 	/// showing the ending.
 	/// </summary>
 	public void TriggerEntered(Transform other) {
-		if (Time.time<20f) {
+		if (Time.timeSinceLevelLoad<20f) {
 			return;
 		}
 		if (Logic.replay) {

@@ -68,7 +68,7 @@ public class LevelGen : MonoBehaviour {
 			} else {
 				sw.WriteLine("a");
 			}
-			sw.WriteLine(Time.time);
+			sw.WriteLine(Time.timeSinceLevelLoad);
 			sw.WriteLine(pos.x);
 			sw.WriteLine(pos.y);
 			sw.WriteLine(pos.z);
@@ -79,7 +79,7 @@ public class LevelGen : MonoBehaviour {
 		Vector3 pos = FindSpawnPoint(true);
 		Instantiate(wingPrefab, pos, Quaternion.identity);
 		sw.WriteLine("w");
-		sw.WriteLine(Time.time);
+		sw.WriteLine(Time.timeSinceLevelLoad);
 		sw.WriteLine(pos.x);
 		sw.WriteLine(pos.y);
 		sw.WriteLine(pos.z);

@@ -150,6 +150,9 @@ public class GameTests {
 
 	[Fact]
 	public void APlayerAtTheHeartAfter20SecondsEndsTheGame() {
+		Run(20);
+		Application.LoadLevel(0);
+		Engine.Step();
 		NoWaves();
 		AudioSource clap = GameObject.Find("EndHeart").GetComponent<AudioSource>();
 		Run(12);
