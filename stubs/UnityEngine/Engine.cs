@@ -121,7 +121,7 @@ namespace UnityEngine {
 			foreach (Component c in woken) if (c.gameObject.inScene) Send(c, "Awake");
 		}
 
-		static void Remove(GameObject g) {
+		internal static void Remove(GameObject g) {
 			g.inScene = false;
 			scene.Remove(g);
 			foreach (Transform t in g.transform) Remove(t.gameObject);

@@ -60,11 +60,7 @@ namespace UnityEngine {
 		/// <summary>
 		/// Takes this object and its children out of the level: a prefab, never found, woken or run.
 		/// </summary>
-		public void AsPrefab() {
-			inScene = false;
-			Engine.scene.Remove(this);
-			foreach (Transform t in transform) t.gameObject.AsPrefab();
-		}
+		public void AsPrefab() => Engine.Remove(this);
 
 		internal GameObject Copy(Vector3 offset) {
 			GameObject g = new GameObject(name) { tag = tag, layer = layer, active = active };
