@@ -50,8 +50,8 @@ public class Control : MonoBehaviour {
 		if (Logic.replay) {
 			// When the log runs out the replay ends and level 0 loads.
 			if (logT.Peek()!=-1) {
-				x = (float)float.Parse(logT.ReadLine());
-				y = (float)float.Parse(logT.ReadLine());
+				x = float.Parse(logT.ReadLine());
+				y = float.Parse(logT.ReadLine());
 				bool trigger = bool.Parse(logT.ReadLine());
 				if (trigger) {
 					l.Trigger(isPlayer1);

@@ -137,7 +137,7 @@ public class LevelGen : MonoBehaviour {
 	//replay mode - replays the recorded spawns
 	IEnumerator ReplaySpawn () {
 		string type = sr.ReadLine();
-		float spawnTime = (float)float.Parse(sr.ReadLine());
+		float spawnTime = float.Parse(sr.ReadLine());
 		Vector3 pos = new Vector3(float.Parse(sr.ReadLine()),float.Parse(sr.ReadLine()),float.Parse(sr.ReadLine()));
 	
 		while(true) {
@@ -149,7 +149,7 @@ public class LevelGen : MonoBehaviour {
 			
 			switch (type) {
 				case "a":
-					Nazi nazi = ((Nazi)Instantiate(naziPrefab, pos, Quaternion.identity));
+					Nazi nazi = (Nazi)Instantiate(naziPrefab, pos, Quaternion.identity);
 					// Red is rolled again during playback, so colours can differ from the
 					// recording.
 					if (Random.Range(0,2)==1) {
@@ -157,7 +157,7 @@ public class LevelGen : MonoBehaviour {
 					}
 					break;
 				case "b":
-					Nazi nazib = ((Nazi)Instantiate(naziPrefab, pos, Quaternion.identity));
+					Nazi nazib = (Nazi)Instantiate(naziPrefab, pos, Quaternion.identity);
 					nazib.SetB ();
 					break;
 				case "w":
@@ -167,7 +167,7 @@ public class LevelGen : MonoBehaviour {
 			
 			if (sr.Peek()!=-1) {
 				type = sr.ReadLine();
-				spawnTime = (float)float.Parse(sr.ReadLine());
+				spawnTime = float.Parse(sr.ReadLine());
 				pos = new Vector3(float.Parse(sr.ReadLine()),float.Parse(sr.ReadLine()),float.Parse(sr.ReadLine()));
 			} else {
 				break;
