@@ -50,15 +50,15 @@ public class LevelGen : MonoBehaviour {
 	
 	void SpawnNazi(bool isB) {
 		Vector3 pos = FindSpawnPoint(isB);
-		Nazi test = (Nazi)Instantiate(naziPrefab, pos, Quaternion.identity);
+		Nazi nazi = (Nazi)Instantiate(naziPrefab, pos, Quaternion.identity);
 		if (isB) {
-			test.SetB();
+			nazi.SetB();
 		}
 		else if (Random.Range(0,2)==1) {
-			test.SetRed();
+			nazi.SetRed();
 		}
 
-		curEnemies.Add(test);
+		curEnemies.Add(nazi);
 		
 		//for recording only
 		if (isRecording) {
