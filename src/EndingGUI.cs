@@ -84,8 +84,7 @@ public class EndingGUI : MonoBehaviour {
 		
 		names = new string[10];
 		scores = new int[10];
-		string tempScores = PlayerPrefs.GetString("HighScore",origScores.text);
-		StringReader sr = new StringReader(tempScores);
+		StringReader sr = new StringReader(PlayerPrefs.GetString("HighScore",origScores.text));
 		
 		
 		//scan high score list to see where player's score falls.
@@ -132,8 +131,7 @@ public class EndingGUI : MonoBehaviour {
 	/// </summary>
 	void ShowScores() {
 		string saveFile = string.Empty;
-		string tempScores = PlayerPrefs.GetString("HighScore",origScores.text);
-		StringReader sr = new StringReader(tempScores);
+		StringReader sr = new StringReader(PlayerPrefs.GetString("HighScore",origScores.text));
 		for (int i = 0; i < 10; i++) {
 			saveFile = saveFile + sr.ReadLine() + "\n";
 		}				

@@ -119,18 +119,16 @@ public class LevelGen : MonoBehaviour {
 	}
 	
 	IEnumerator SpawnB() {
-		float frameTime = .25f;
 		for (int i = 0; i<8; i++) {
-			yield return new WaitForSeconds(frameTime);
+			yield return new WaitForSeconds(.25f);
 			SpawnNazi(true);
 		}
 		StartCoroutine(SpawnTimer());
 	}
 	
 	IEnumerator SpawnWing() {
-		float frameTime = 20f;
 		while (true) {
-			yield return new WaitForSeconds(frameTime);
+			yield return new WaitForSeconds(20f);
 			SpawnFormation();
 		}
 	}

@@ -14,8 +14,7 @@ public class Lines : MonoBehaviour {
         if (tag == "RedLine" && other.CompareTag(otherTag)) {
             // Logic is found by tag on the first red-black crossing and cached for later ones.
             if (l == null) {
-                GameObject lo = GameObject.FindWithTag("Logic");
-                l = lo.GetComponent<Logic>();
+                l = GameObject.FindWithTag("Logic").GetComponent<Logic>();
             }
             l.LinesCrossed(this.gameObject, other.gameObject);
         }
