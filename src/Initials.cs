@@ -13,7 +13,7 @@ public class Initials : MonoBehaviour {
 	char Z;
 	float lastChangeTime;
 
-	//Player1's input
+	//Player2's input when set, else Player1's
 	public bool isPlayer2;
 	public EndingGUI gui;
 	
@@ -28,8 +28,8 @@ public class Initials : MonoBehaviour {
 	}
 	
 	void Start () {
-		A = char.Parse("A");
-		Z = char.Parse("Z");
+		A = 'A';
+		Z = 'Z';
 		// Stays hidden until Init is called when a high score is reached.
 		gameObject.SetActiveRecursively(false);
 	}
