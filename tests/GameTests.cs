@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test plays level 0 as the start builds it, one job of shared/jobs.md a test.
+/// Each test plays level 0 as the start builds it, one job of the game a test.
 /// </summary>
 public class GameTests {
 	public GameTests() {
